@@ -1,0 +1,9 @@
+namespace BusinessObject.Base
+{
+    public class BusinessObjectBase : IBusinessObject
+    {
+        public BusinessObjectBase()
+        {
+        }
+    }
+}
