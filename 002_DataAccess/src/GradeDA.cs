@@ -6,7 +6,6 @@ using System.Data.OleDb;
 using System.Data; //Die ADO.NET Dienste
 
 
-using Utils;
 
 using DataAccess.Base;
 using DataObject;

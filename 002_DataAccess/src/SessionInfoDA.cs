@@ -1,11 +1,9 @@
 using System;
 using System.Data;
 using System.Data.OleDb;
-using System.Data.Sql;
 using System.Collections.Generic;
 using System.Collections; //für ArrayList
 
-using Utils;
 using DataObject;
 using DataObject.Base;
 using DataAccess.Base;

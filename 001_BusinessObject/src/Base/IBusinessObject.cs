@@ -1,0 +1,6 @@
+namespace BusinessObject.Base
+{
+    public interface IBusinessObject
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace DataAccess.Base
+{
+    public interface IDataAccess
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace DataObject.Base
+{
+    public interface IDataObjectBase
+    {
+    }
+}

@@ -1,0 +1,77 @@
+extern alias oledb;
+
+using System;
+using System.Data;
+using System.IO;
+using BusinessObject;
+using Xunit;
+using OleDbCommand = oledb::System.Data.OleDb.OleDbCommand;
+using OleDbDataReader = oledb::System.Data.OleDb.OleDbDataReader;
+
+namespace Backend.Tests
+{
+    public class DataBaseTests : TestDatabase
+    {
+        [Fact]
+        public void OpensByProviderAndDataSource()
+        {
+            DataBaseBO objDataBase = new DataBaseBO(Provider, sFile, "secret");
+
+            Assert.Equal("Provider=" + Provider + ";Data Source=" + sFile + ";Jet OLEDB:Database Password=secret", objDataBase.ConnectionString);
+            Assert.True(objDataBase.CheckDBConnection());
+        }
+
+        [Fact]
+        public void HarmlessMistakesGiveFalse()
+        {
+            // a provider that is not installed leaves the connection string empty
+            DataBaseBO objNotInstalled = new DataBaseBO("Microsoft.Jet.OLEDB.4.0", sFile, "");
+            Assert.Equal(string.Empty, objNotInstalled.ConnectionString);
+            Assert.False(objNotInstalled.CheckDBConnection());
+
+            // a missing file
+            DataBaseBO objMissing = new DataBaseBO(Provider, sFile + ".missing", "");
+            Assert.False(objMissing.CheckDBConnection());
+            Assert.False(File.Exists(sFile + ".missing"));
+        }
+
+        [Fact]
+        public void RunsRawSql()
+        {
+            objDataBaseBO.ExecuteNoneQuery("insert into SessionInfo (se_id, seUser, seStart) values ('100001', 'anna', '" + new DateTime(2025, 3, 1, 8, 0, 0) + "')");
+            Assert.Equal(1, objDataBaseBO.ExecuteNoneQuery(new OleDbCommand { CommandText = "insert into SessionInfo (se_id, seUser, seStart) values ('100000', 'bert', '" + new DateTime(2024, 12, 1, 9, 30, 0) + "')" }));
+
+            DataTable objTable = objDataBaseBO.SQLQuery("select se_id, seUser, seStart from SessionInfo order by seStart");
+            Assert.Equal(2, objTable.Rows.Count);
+            Assert.Equal("bert", objTable.Rows[0]["seUser"]);
+            Assert.Equal(new DateTime(2024, 12, 1, 9, 30, 0), objTable.Rows[0]["seStart"]);
+
+            OleDbDataReader objReader = objDataBaseBO.GetRecordSet("select seUser from SessionInfo where se_id='100001'");
+            Assert.True(objReader.Read());
+            Assert.Equal("anna", objReader["seUser"]);
+            objReader.Close();
+
+            objReader = objDataBaseBO.GetRecordSet(new OleDbCommand { CommandText = "select top 1 se_id from SessionInfo order by se_id" }, CommandBehavior.CloseConnection);
+            Assert.True(objReader.Read());
+            Assert.Equal("100000", objReader[0]);
+            Assert.False(objReader.Read());
+            objReader.Close();
+
+            Assert.Equal(2, objDataBaseBO.ExecuteScalar(new OleDbCommand { CommandText = "select count(*) from SessionInfo" }));
+
+            DataSet objDataSet = objDataBaseBO.GetDataSet(new OleDbCommand { CommandText = "select se_id from SessionInfo where seUser='anna'" });
+            Assert.Equal("100001", objDataSet.Tables[0].Rows[0]["se_id"]);
+        }
+
+        [Fact]
+        public void RunsASavedQueryByName()
+        {
+            objDataBaseBO.ExecuteNoneQuery("insert into SessionInfo (se_id, seUser) values ('100000', 'anna')");
+            objDataBaseBO.ExecuteNoneQuery("create procedure DeleteAnna as delete from SessionInfo where seUser='anna'");
+
+            Assert.Equal(1, objDataBaseBO.SQLProcedure("DeleteAnna"));
+            Assert.Equal(0, objDataBaseBO.ExecuteScalar(new OleDbCommand { CommandText = "select count(*) from SessionInfo" }));
+            Assert.Equal(0, objDataBaseBO.SQLProcedure("NoSuchQuery"));
+        }
+    }
+}
