@@ -58,6 +58,11 @@ namespace BusinessObject
             return objCourseDA.GetStudentCourses(StudentID, sEducation);
         }
         
+        public CourseDO GetLastStudentCourse(string StudentID)
+        {
+            return objCourseDA.GetLastStudentCourse(StudentID);
+        }
+
         public CourseDO GetNextCourse(CourseDO objCourseDO, string sEducation = "")
         {
             return objCourseDA.GetNextCourse(objCourseDO, sEducation);

@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using BusinessObject;
+using DataObject;
 
 namespace Backend.Tests
 {
@@ -24,6 +26,53 @@ namespace Backend.Tests
             {
                 if (sStatement.Trim().Length > 0) objDataBaseBO.ExecuteNoneQuery(sStatement);
             }
+        }
+
+        protected static CourseDO NewCourse(string sAlias, string sEducation = "BF", short iEduStart = 2025, string sActive = Active, string te_id = "")
+        {
+            CourseDO objCourseDO = new CourseDO
+            {
+                te_id = te_id, coEducation = sEducation, coEduStart = iEduStart, coEduDescription = "", coEduDuration = 2,
+                coActive = sActive, coName = "Kurs " + sAlias, coAlias = sAlias, coRoom = ""
+            };
+            new CourseBO(sActive).Insert(objCourseDO);
+            return objCourseDO;
+        }
+
+        protected static CourseSubjectDO NewSubject(string co_id, string sAlias, int iPlace = 1, string sReport = "Z", string sElective = "",
+            string sExam = "", string te_id = "", string sActive = Active)
+        {
+            CourseSubjectDO objCourseSubjectDO = new CourseSubjectDO
+            {
+                co_id = co_id, su_id = "", ma_id = "", te_id = te_id, csExam = sExam, csReport = sReport, csElective = sElective,
+                csActive = sActive, csSubjectAlias = sAlias, csSubjectShortCut = sAlias.Substring(0, 1), csSubjectKey = "", csPlace = iPlace
+            };
+            new CourseSubjectBO(sActive).Insert(objCourseSubjectDO);
+            return objCourseSubjectDO;
+        }
+
+        protected static StudentDO NewStudent(string sLastName, string co_id, params CourseSubjectDO[] objSubjects)
+        {
+            StudentDO objStudentDO = new StudentDO
+            {
+                stGender = "w", stFirstName = "Anna", stLastName = sLastName, stEntering = Active, stBirth = new DateTime(2008, 4, 1),
+                stSubjects = new Dictionary<string, CourseSubjectDO>()
+            };
+            foreach (CourseSubjectDO objSubject in objSubjects) objStudentDO.stSubjects.Add(objSubject.csSubjectAlias, objSubject);
+            objStudentDO.Tag = co_id;
+            new StudentBO(Active).Insert(objStudentDO);
+            return objStudentDO;
+        }
+
+        protected static TeacherDO NewTeacher(string sLastName, string sContract = "", int iStarting = 2020, int iStopping = 2030)
+        {
+            TeacherDO objTeacherDO = new TeacherDO
+            {
+                teFirstName = "Eva", teLastName = sLastName, teGender = "w", teContract = sContract,
+                teStarting = iStarting, teStopping = iStopping, teBirth = new DateTime(1980, 1, 2)
+            };
+            new TeacherBO(Active).Insert(objTeacherDO);
+            return objTeacherDO;
         }
 
         public void Dispose()

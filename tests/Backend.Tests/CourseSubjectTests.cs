@@ -1,0 +1,71 @@
+using System.Linq;
+using BusinessObject;
+using DataObject;
+using Xunit;
+
+namespace Backend.Tests
+{
+    public class CourseSubjectTests : TestDatabase
+    {
+        [Fact]
+        public void KeepsTheSubjectsOfACourse()
+        {
+            CourseSubjectBO objCourseSubjectBO = new CourseSubjectBO(Active);
+            CourseSubjectDO objDeutsch = NewSubject("100000", "Deutsch");
+            Assert.Equal("100000", objDeutsch.cs_id);
+            Assert.Equal("100001", objDeutsch.su_id);
+            Assert.Equal("100001", objCourseSubjectBO.GetLastSubjectID());
+            Assert.Equal("100002", new CourseSubjectBO(Active).GetNextSubjectID());
+
+            objDeutsch.csSubjectAlias = "Deutsch/Kommunikation";
+            Assert.Equal(1, objCourseSubjectBO.UpdateByCourseIDSubjectID(objDeutsch));
+            Assert.Equal("Deutsch/Kommunikation", objCourseSubjectBO.SelectByID(new CourseSubjectDO(objDeutsch.cs_id)).csSubjectAlias);
+            objDeutsch.csExam = "A";
+            Assert.Equal(1, objCourseSubjectBO.UpdateBySubjectID(objDeutsch));
+            Assert.Equal("A", objCourseSubjectBO.SelectByCourseIDSubjectID(new CourseSubjectDO { co_id = "100000", su_id = objDeutsch.su_id }).csExam);
+
+            // a subject taken into another course keeps its subject id
+            CourseSubjectDO objCopy = NewSubject("100005", "Deutsch");
+            objCopy.su_id = objDeutsch.su_id;
+            objCourseSubjectBO.UpdateByID(objCopy);
+            Assert.Equal(2, objCourseSubjectBO.SelectBySubjectID(objDeutsch.su_id).Count);
+
+            Assert.Equal(1, objCourseSubjectBO.DeleteByCourseSubjectID(objDeutsch));
+            Assert.Equal(1, objCourseSubjectBO.DeleteByCourseID("100005"));
+            NewSubject("100000", "Englisch");
+            NewSubject("100000", "Englisch", sActive: "2024-2025");
+            Assert.Equal(1, objCourseSubjectBO.DeleteAllActive());
+            Assert.Single(objCourseSubjectBO.SelectAll().Rows.Cast<object>());
+        }
+
+        [Fact]
+        public void SelectsBySubjectKind()
+        {
+            CourseSubjectDO objDeutsch = NewSubject("100000", "Deutsch", 2, te_id: "100009");
+            CourseSubjectDO objMathe = NewSubject("100000", "Mathematik", 1);
+            CourseSubjectDO objSport = NewSubject("100000", "Sport", 3, sReport: "");
+            CourseSubjectDO objDrill = NewSubject("100000", "Übung Mathematik", 4, sElective: "U");
+            CourseSubjectDO objElective = NewSubject("100000", "Spanisch", 5, sElective: "B");
+            NewSubject("200000", "Spanisch", 1, sElective: "B", sActive: "2024-2025");
+            CourseSubjectBO objCourseSubjectBO = new CourseSubjectBO(Active);
+            objElective.ma_id = "99999";
+            objCourseSubjectBO.UpdateByID(objElective);
+
+            Assert.Equal(new[] { "Mathematik", "Deutsch", "Sport", "Übung Mathematik", "Spanisch" },
+                objCourseSubjectBO.SelectByCourseID("100000").Select(s => s.csSubjectAlias));
+            Assert.Equal(new[] { "Mathematik", "Deutsch", "Übung Mathematik", "Spanisch" },
+                objCourseSubjectBO.SelectReportByCourseID("100000").Select(s => s.csSubjectAlias));
+            Assert.Equal(objDrill.cs_id, objCourseSubjectBO.SelectDrillsByCourseID("100000").Single().cs_id);
+            Assert.Equal(objElective.cs_id, objCourseSubjectBO.SelectByElective("B").Single().cs_id);
+            Assert.Equal(2, objCourseSubjectBO.SelectByElectiveSubjectAlias("B", "Spanisch").Count);
+            Assert.Equal(objElective.cs_id, objCourseSubjectBO.SelectByMaID("99999").Single().cs_id);
+            Assert.Equal(objDeutsch.cs_id, objCourseSubjectBO.SelectByTeacherID("100009").Single().cs_id);
+            Assert.Equal(objMathe.su_id, objCourseSubjectBO.SelectByCourseIDSubjectAlias(new CourseSubjectDO { co_id = "100000", csSubjectAlias = "Mathematik" }).su_id);
+            Assert.Equal(5, objCourseSubjectBO.SelectAllActive().Count);
+            Assert.Equal(6, objCourseSubjectBO.SelectAll().Rows.Count);
+
+            CourseSubjectDO objTree = objCourseSubjectBO.SelectByCourseIDSubjectID4Tree(new CourseSubjectDO { co_id = "100000", su_id = objSport.su_id });
+            Assert.Equal("Sport", objTree.csSubjectAlias);
+        }
+    }
+}
