@@ -155,7 +155,7 @@ namespace DataAccess
 	// grade notation for an average
 	public string GetGradeNotation(double dAverage)
 	{
-		if (dAverage <= 0.9f)
+		if (dAverage <= 0.9)
 		{
 			return "nicht vorhanden";
 		}
