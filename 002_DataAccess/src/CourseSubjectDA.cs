@@ -120,7 +120,7 @@ namespace DataAccess
         }
 
         public string GetNextID() => 
-            base.GetNextID("select top 1 su_id from CourseSubject order by su_id desc", 1);
+            base.GetNextID("select top 1 cs_id from CourseSubject order by cs_id desc", 1);
 
         public CourseSubjectDO SelectByID(CourseSubjectDO objCourseSubjectDO) => 
             this.FillObjectCourseSubjectDO(this.sqlSelect + " where cs_id='" + Esc(objCourseSubjectDO.cs_id) + "'", false);

@@ -24,17 +24,20 @@ namespace Backend.Tests
             Assert.Equal(1, objCourseSubjectBO.UpdateBySubjectID(objDeutsch));
             Assert.Equal("A", objCourseSubjectBO.SelectByCourseIDSubjectID(new CourseSubjectDO { co_id = "100000", su_id = objDeutsch.su_id }).csExam);
 
-            // a subject taken into another course keeps its subject id
-            CourseSubjectDO objCopy = NewSubject("100005", "Deutsch");
-            objCopy.su_id = objDeutsch.su_id;
-            objCourseSubjectBO.UpdateByID(objCopy);
-            Assert.Equal(2, objCourseSubjectBO.SelectBySubjectID(objDeutsch.su_id).Count);
+            // a subject taken into other courses keeps its subject id and gets a course subject id of its own
+            Assert.Equal("100001", new CourseSubjectBO(Active).GetNextID());
+            CourseSubjectDO objCopy = new CourseSubjectDO { co_id = "100005", su_id = objDeutsch.su_id, csActive = Active, csSubjectAlias = "Deutsch" };
+            CourseSubjectDO objOtherCopy = new CourseSubjectDO { co_id = "100006", su_id = objDeutsch.su_id, csActive = Active, csSubjectAlias = "Deutsch" };
+            new CourseSubjectBO(Active).Insert(objCopy);
+            new CourseSubjectBO(Active).Insert(objOtherCopy);
+            Assert.Equal(new[] { "100001", "100002" }, new[] { objCopy.cs_id, objOtherCopy.cs_id });
+            Assert.Equal(3, objCourseSubjectBO.SelectBySubjectID(objDeutsch.su_id).Count);
 
             Assert.Equal(1, objCourseSubjectBO.DeleteByCourseSubjectID(objDeutsch));
             Assert.Equal(1, objCourseSubjectBO.DeleteByCourseID("100005"));
             NewSubject("100000", "Englisch");
             NewSubject("100000", "Englisch", sActive: "2024-2025");
-            Assert.Equal(1, objCourseSubjectBO.DeleteAllActive());
+            Assert.Equal(2, objCourseSubjectBO.DeleteAllActive());
             Assert.Single(objCourseSubjectBO.SelectAll().Rows.Cast<object>());
         }
 

@@ -19,6 +19,13 @@ namespace Backend.Tests
 
             Assert.Equal("Provider=" + Provider + ";Data Source=" + sFile + ";Jet OLEDB:Database Password=secret", objDataBase.ConnectionString);
             Assert.True(objDataBase.CheckDBConnection());
+
+            // a front end may set the connection string itself
+            new DataBaseBO().ConnectionString = "Provider=" + Provider + ";Data Source=" + sFile;
+            Assert.Equal("Provider=" + Provider + ";Data Source=" + sFile, objDataBase.ConnectionString);
+            Assert.True(objDataBase.CheckDBConnection());
+            objDataBase.ConnectionString = "Provider=" + Provider + ";Data Source=" + sFile + ".missing";
+            Assert.False(objDataBase.CheckDBConnection());
         }
 
         [Fact]
@@ -49,6 +56,11 @@ namespace Backend.Tests
             OleDbDataReader objReader = objDataBaseBO.GetRecordSet("select seUser from SessionInfo where se_id='100001'");
             Assert.True(objReader.Read());
             Assert.Equal("anna", objReader["seUser"]);
+            objReader.Close();
+
+            objReader = objDataBaseBO.GetRecordSet(new OleDbCommand { CommandText = "select seStart from SessionInfo where seUser='anna'" });
+            Assert.True(objReader.Read());
+            Assert.Equal(new DateTime(2025, 3, 1, 8, 0, 0), objReader["seStart"]);
             objReader.Close();
 
             objReader = objDataBaseBO.GetRecordSet(new OleDbCommand { CommandText = "select top 1 se_id from SessionInfo order by se_id" }, CommandBehavior.CloseConnection);
