@@ -18,23 +18,24 @@ namespace Example
         {
             string sFile = Path.GetFullPath(args.Length > 0 ? args[0] : "school.accdb");
 
-            if (!File.Exists(sFile))
-            {
-                // The OLE DB stand-in takes an empty file as an empty database.
-                File.WriteAllBytes(sFile, new byte[0]);
-                DataBaseBO objSchemaBO = new DataBaseBO("Microsoft.ACE.OLEDB.12.0", sFile, "");
-                foreach (string sStatement in File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "schema.sql")).Split(';'))
-                {
-                    if (sStatement.Trim().Length > 0) objSchemaBO.ExecuteNoneQuery(sStatement);
-                }
-                Console.WriteLine("Made the database " + sFile);
-            }
+            bool bNew = !File.Exists(sFile);
+            if (bNew) File.WriteAllBytes(sFile, new byte[0]); // the OLE DB stand-in takes an empty file as an empty database
 
             DataBaseBO objDataBaseBO = new DataBaseBO("Microsoft.ACE.OLEDB.12.0", sFile, "");
             if (!objDataBaseBO.CheckDBConnection())
             {
+                if (bNew) File.Delete(sFile);
                 Console.WriteLine("Can't open the database " + sFile);
                 return 1;
+            }
+
+            if (bNew)
+            {
+                foreach (string sStatement in File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "schema.sql")).Split(';'))
+                {
+                    if (sStatement.Trim().Length > 0) objDataBaseBO.ExecuteNoneQuery(sStatement);
+                }
+                Console.WriteLine("Made the database " + sFile + " from schema.sql");
             }
 
             if (string.IsNullOrEmpty(new ActiveYearBO().SelectByName(new ActiveYearDO { ayName = sActive }).ay_id))
