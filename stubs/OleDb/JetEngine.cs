@@ -17,7 +17,7 @@ namespace System.Data.OleDb
 
         private static readonly Regex TopN = new Regex(@"^\s*select\s+top\s+(\d+)\s+(.*)$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         private static readonly Regex DeleteFields = new Regex(@"^\s*delete\s+.*?\bfrom\b", RegexOptions.IgnoreCase | RegexOptions.Singleline);
-        private static readonly Regex CreateProcedure = new Regex(@"^\s*create\s+proc(?:edure)?\s+(\w+)\s+as\s+(.*)$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+        private static readonly Regex CreateProcedure = new Regex(@"^\s*create\s+procedure\s+(\w+)\s+as\s+(.*)$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         private static readonly Regex CreateTable = new Regex(@"^\s*create\s+table\s+\[?(\w+)\]?", RegexOptions.IgnoreCase);
 
         internal static void AddFunctions(SqliteConnection connection)

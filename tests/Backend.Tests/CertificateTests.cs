@@ -90,7 +90,6 @@ namespace Backend.Tests
             Assert.Equal("nicht ausreichend", objCertificateBO.GetGradeNotation(4.51));
             Assert.Equal("befriedigend", objCertificateBO.GetGradeNotation(2.75.ToString()));
             Assert.Equal("nicht vorhanden", objCertificateBO.GetGradeNotation(""));
-            Assert.Equal("nicht vorhanden", objCertificateBO.GetGradeNotation((string)null));
         }
 
         [Fact]

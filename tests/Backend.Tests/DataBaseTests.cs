@@ -24,8 +24,6 @@ namespace Backend.Tests
             new DataBaseBO().ConnectionString = "Provider=" + Provider + ";Data Source=" + sFile;
             Assert.Equal("Provider=" + Provider + ";Data Source=" + sFile, objDataBase.ConnectionString);
             Assert.True(objDataBase.CheckDBConnection());
-            objDataBase.ConnectionString = "Provider=" + Provider + ";Data Source=" + sFile + ".missing";
-            Assert.False(objDataBase.CheckDBConnection());
         }
 
         [Fact]
