@@ -420,7 +420,7 @@ namespace DataAccess
 	// Grade - Joined CourseSubject
 	public CertificateDO SelectAEGradesByStudentIDCourseIDSubjectAlias(CertificateDO cedo)
 	{
-		string sSQL = sqlJoinSelect + " where Grade.su_id=CourseSubject.su_id and Grade.co_id='" + SqlValue(cedo.co_id) + "' and csReport = 'Z'"; 
+		string sSQL = sqlJoinSelect + " where Grade.co_id=CourseSubject.co_id and Grade.su_id=CourseSubject.su_id and Grade.co_id='" + SqlValue(cedo.co_id) + "' and csReport = 'Z'"; 
 																
 		sSQL += " and st_id ='" + SqlValue(cedo.st_id) +	"' and grMap='AE' and csSubjectAlias='" + SqlValue(cedo.csSubjectAlias) + "'";
 

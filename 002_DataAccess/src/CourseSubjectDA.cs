@@ -106,6 +106,7 @@ namespace DataAccess
             string nextSubjectID;
             try
             {
+                this.LastID = "";
                 nextSubjectID = base.GetNextID("select top 1 su_id from CourseSubject order by su_id desc", 1);
             }
             catch (Exception)

@@ -303,7 +303,7 @@ namespace DataAccess
             List<GradeDO> grades = null;
 
             string sqlSelectCommand = "select gr_id,co_id,sg_id,st_id,su_id,grGrade,grMap,grDate,grActive,grChanged from Grade";
-            sqlSelectCommand += " where su_id in (select su_id from CourseSubject where co_id='" + SqlEscape(objGradeDO.co_id) + "' and csReport='Z' and csExam='A') and grMap='" + SqlEscape(objGradeDO.grMap) + "'";
+            sqlSelectCommand += " where co_id='" + SqlEscape(objGradeDO.co_id) + "' and su_id in (select su_id from CourseSubject where co_id='" + SqlEscape(objGradeDO.co_id) + "' and csReport='Z' and csExam='A') and grMap='" + SqlEscape(objGradeDO.grMap) + "'";
 
             if (bSubjectName)
             {
@@ -315,7 +315,7 @@ namespace DataAccess
             }
             // Auf Zensuren filtern
             sqlSelectCommand = "select gr_id,co_id,sg_id,st_id,su_id,grGrade,grMap,grDate,grActive,grChanged from Grade";
-            sqlSelectCommand += " where su_id in (select su_id from CourseSubject where co_id='" + SqlEscape(objGradeDO.co_id) + "' and csReport='Z' and csExam<>'A') and grMap='" + SqlEscape(objGradeDO.grMap) + "'";
+            sqlSelectCommand += " where co_id='" + SqlEscape(objGradeDO.co_id) + "' and su_id in (select su_id from CourseSubject where co_id='" + SqlEscape(objGradeDO.co_id) + "' and csReport='Z' and csExam<>'A') and grMap='" + SqlEscape(objGradeDO.grMap) + "'";
 
             if (bSubjectName)
             {

@@ -170,7 +170,7 @@ namespace DataAccess
         //-------------------------------------------------------------------------------
         public List<SubjectGradeDO> SelectByMapsCourses(string lstMap, string sCourseID)
         {
-            string sQuery = "select sg.*,csSubjectAlias from SubjectGrade as sg, CourseSubject as cs where sg.su_id = cs.su_id and sgMap in (" + MapList(lstMap) + ")" + " and sg.co_id='" + Literal(sCourseID) + "'";
+            string sQuery = "select sg.*,csSubjectAlias from SubjectGrade as sg, CourseSubject as cs where sg.su_id = cs.su_id and sg.co_id = cs.co_id and sgMap in (" + MapList(lstMap) + ")" + " and sg.co_id='" + Literal(sCourseID) + "'";
             return FillListSubjectGradeDO(sQuery, true);
         }
 

@@ -77,6 +77,15 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void FindsAnAEGradeOnlyUnderTheAliasOfItsOwnCourse()
+        {
+            NewSubject("100001", "Mathe", su_id: objMathe.su_id);
+            Grade(objMathe, "AE", "2");
+
+            Assert.Null(objCertificateBO.SelectAEGradesByStudentIDCourseIDSubjectAlias(new CertificateDO { st_id = "100000", co_id = "100000", grMap = "AE", csSubjectAlias = "Mathe" }));
+        }
+
+        [Fact]
         public void GradeNotationOfAnAverage()
         {
             Assert.Equal("nicht vorhanden", objCertificateBO.GetGradeNotation(0.0));

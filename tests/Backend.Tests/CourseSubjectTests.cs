@@ -13,9 +13,9 @@ namespace Backend.Tests
             CourseSubjectBO objCourseSubjectBO = new CourseSubjectBO(Active);
             CourseSubjectDO objDeutsch = NewSubject("100000", "Deutsch");
             Assert.Equal("100000", objDeutsch.cs_id);
-            Assert.Equal("100001", objDeutsch.su_id);
-            Assert.Equal("100001", objCourseSubjectBO.GetLastSubjectID());
-            Assert.Equal("100002", new CourseSubjectBO(Active).GetNextSubjectID());
+            Assert.Equal("100000", objDeutsch.su_id);
+            Assert.Equal("100000", objCourseSubjectBO.GetLastSubjectID());
+            Assert.Equal("100001", new CourseSubjectBO(Active).GetNextSubjectID());
 
             objDeutsch.csSubjectAlias = "Deutsch/Kommunikation";
             Assert.Equal(1, objCourseSubjectBO.UpdateByCourseIDSubjectID(objDeutsch));
@@ -39,6 +39,17 @@ namespace Backend.Tests
             NewSubject("100000", "Englisch", sActive: "2024-2025");
             Assert.Equal(2, objCourseSubjectBO.DeleteAllActive());
             Assert.Single(objCourseSubjectBO.SelectAll().Rows.Cast<object>());
+        }
+
+        [Fact]
+        public void ANewSubjectIDFollowsTheHighestSubjectID()
+        {
+            NewSubject("100000", "Deutsch", su_id: "300001");
+            NewSubject("100001", "Deutsch", su_id: "300002");
+            CourseSubjectBO objCourseSubjectBO = new CourseSubjectBO(Active);
+            Assert.Equal("100002", objCourseSubjectBO.GetNextID());
+            Assert.Equal("300003", objCourseSubjectBO.GetNextSubjectID());
+            Assert.Equal("300003", NewSubject("100000", "Mathematik").su_id);
         }
 
         [Fact]

@@ -120,6 +120,17 @@ namespace Backend.Tests
         }
 
         [Fact]
+        public void GivesTheCertificateGradesOfOneCourseWhenTwoShareASubject()
+        {
+            NewGrade("100000", objDeutsch, "Zeugnis", "2");
+            NewGrade("100000", objMathe, "Zeugnis", "3");
+            NewGrade("100001", NewSubject("100001", "Deutsch", sExam: "A", su_id: objDeutsch.su_id), "Zeugnis", "5");
+            NewGrade("100001", NewSubject("100001", "Mathematik", su_id: objMathe.su_id), "Zeugnis", "6");
+
+            Assert.Equal(new[] { "2", "3" }, new GradeBO(Active).SelectCertificateGradesWithExam(new GradeDO { co_id = "100000", grMap = "Zeugnis" }, true).Select(g => g.grGrade));
+        }
+
+        [Fact]
         public void SelectsByMapsAndSubjects()
         {
             GradeBO objGradeBO = new GradeBO(Active);

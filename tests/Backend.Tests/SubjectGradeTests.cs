@@ -59,5 +59,16 @@ namespace Backend.Tests
             Assert.Equal(new[] { "HJ Deutsch", "JN Deutsch", "Zeugnis Mathematik" },
                 objSubjectGradeBO.SelectByMapsCourses("'JN', HJ,Zeugnis,", "100000").Select(s => s.sgMap + " " + s.Text).OrderBy(s => s));
         }
+
+        [Fact]
+        public void SelectsTheMapsOfOneCourseWhenTwoShareASubject()
+        {
+            CourseSubjectDO objDeutsch = NewSubject("100000", "Deutsch");
+            NewSubject("100001", "Deutsch/Kommunikation", su_id: objDeutsch.su_id);
+            NewColumn(objDeutsch.su_id, "100000", "HJ");
+            NewColumn(objDeutsch.su_id, "100001", "HJ");
+
+            Assert.Equal(new[] { "Deutsch" }, new SubjectGradeBO(Active).SelectByMapsCourses("HJ,JN", "100000").Select(s => s.Text));
+        }
     }
 }

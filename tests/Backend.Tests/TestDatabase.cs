@@ -40,11 +40,11 @@ namespace Backend.Tests
         }
 
         protected static CourseSubjectDO NewSubject(string co_id, string sAlias, int iPlace = 1, string sReport = "Z", string sElective = "",
-            string sExam = "", string te_id = "", string sActive = Active)
+            string sExam = "", string te_id = "", string sActive = Active, string su_id = "")
         {
             CourseSubjectDO objCourseSubjectDO = new CourseSubjectDO
             {
-                co_id = co_id, su_id = "", ma_id = "", te_id = te_id, csExam = sExam, csReport = sReport, csElective = sElective,
+                co_id = co_id, su_id = su_id, ma_id = "", te_id = te_id, csExam = sExam, csReport = sReport, csElective = sElective,
                 csActive = sActive, csSubjectAlias = sAlias, csSubjectShortCut = sAlias.Substring(0, 1), csSubjectKey = "", csPlace = iPlace
             };
             new CourseSubjectBO(sActive).Insert(objCourseSubjectDO);
