@@ -1,7 +1,8 @@
 // Stand-in for the Access Database Engine's OLE DB provider: what the engine does beyond plain SQLite.
 // It runs the Jet SQL that Back end sends (top N, delete <fields> from, format(), now(), positional ?
-// parameters, saved queries), keeps Date/Time columns as sortable text and gives values back typed
-// as the engine gives them (whole numbers as Int32, Date/Time as DateTime, NULL as DBNull).
+// parameters, saved queries), keeps Date/Time columns as sortable text, compares and sorts Text columns
+// without regard to case in the culture's order, and gives values back typed as the engine gives them
+// (whole numbers as Int32, Date/Time as DateTime, NULL as DBNull).
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
@@ -19,9 +20,11 @@ namespace System.Data.OleDb
         private static readonly Regex DeleteFields = new Regex(@"^\s*delete\s+.*?\bfrom\b", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         private static readonly Regex CreateProcedure = new Regex(@"^\s*create\s+procedure\s+(\w+)\s+as\s+(.*)$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         private static readonly Regex CreateTable = new Regex(@"^\s*create\s+table\s+\[?(\w+)\]?", RegexOptions.IgnoreCase);
+        private static readonly Regex TextColumn = new Regex(@"\b(TEXT|CHAR|VARCHAR|MEMO)\b(\s*\(\d+\))?", RegexOptions.IgnoreCase);
 
         internal static void AddFunctions(SqliteConnection connection)
         {
+            connection.CreateCollation("JET", (sLeft, sRight) => string.Compare(sLeft, sRight, CultureInfo.CurrentCulture, CompareOptions.IgnoreCase));
             connection.CreateFunction("now", () => DateTime.Now.ToString(DateFormat, CultureInfo.InvariantCulture));
             connection.CreateFunction("format", (object oValue, string sFormat) =>
                 TryDate(oValue, out DateTime dValue) && string.Equals(sFormat, "short date", StringComparison.OrdinalIgnoreCase)
@@ -96,12 +99,13 @@ namespace System.Data.OleDb
                 }
             }
 
+            Match table = CreateTable.Match(sSQL ?? string.Empty);
+            if (table.Success && commandType == CommandType.Text) sSQL = TextColumn.Replace(sSQL, "$0 COLLATE JET");
             int iResult;
             using (SqliteCommand command = Prepare(connection, sSQL, commandType, lstValues))
             {
                 iResult = command.ExecuteNonQuery();
             }
-            Match table = CreateTable.Match(sSQL);
             if (table.Success && commandType == CommandType.Text) AddDateTriggers(connection.Inner, table.Groups[1].Value);
             return iResult;
         }

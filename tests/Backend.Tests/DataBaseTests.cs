@@ -3,6 +3,7 @@ extern alias oledb;
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
 using BusinessObject;
 using Xunit;
 using OleDbCommand = oledb::System.Data.OleDb.OleDbCommand;
@@ -82,6 +83,18 @@ namespace Backend.Tests
             Assert.Equal(1, objDataBaseBO.SQLProcedure("DeleteAnna"));
             Assert.Equal(0, objDataBaseBO.ExecuteScalar(new OleDbCommand { CommandText = "select count(*) from SessionInfo" }));
             Assert.Equal(0, objDataBaseBO.SQLProcedure("NoSuchQuery"));
+        }
+
+        [Fact]
+        public void ComparesAndSortsTextWithoutRegardToCaseInTheLanguagesOrder()
+        {
+            foreach (string sName in new[] { "Zeller", "von Aachen", "Becker" }) NewTeacher(sName);
+            NewCourse("BF1");
+            foreach (string sName in new[] { "Wagner", "Özdemir", "D'Angelo" }) NewStudent(sName, "100000");
+
+            Assert.Equal(new[] { "Becker", "von Aachen", "Zeller" }, new TeacherBO(Active).SelectAllShort().Select(t => t.teLastName));
+            Assert.Equal(new[] { "D'Angelo", "Özdemir", "Wagner" }, new StudentBO(Active).SelectShortByCourseID("100000").Select(s => s.stLastName));
+            Assert.Equal(new[] { "100000" }, new CourseBO(Active).SelectIDByAlias("bf1"));
         }
     }
 }
