@@ -23,20 +23,12 @@ namespace Backend.Tests
             NewSubject("100000", "Sport", 5, sReport: "");
         }
 
-        private static void Grade(CourseSubjectDO objSubject, string sMap, string sGrade, string st_id = "100000")
-        {
-            new GradeBO(Active).Insert(new GradeDO
-            {
-                co_id = objSubject.co_id, sg_id = "100000", st_id = st_id, su_id = objSubject.su_id, grGrade = sGrade, grMap = sMap
-            });
-        }
-
         [Fact]
         public void GivesCertificateSubjectsGradesAndAverages()
         {
-            Grade(objDeutsch, "Zeugnis", "2");
-            Grade(objMathe, "Zeugnis", "3");
-            Grade(objSpanisch, "Zeugnis", "1");
+            NewGrade("100000", objDeutsch, "Zeugnis", "2");
+            NewGrade("100000", objMathe, "Zeugnis", "3");
+            NewGrade("100000", objSpanisch, "Zeugnis", "1");
             CertificateDO objStudent = new CertificateDO { st_id = "100000", co_id = "100000", grMap = "Zeugnis", csElective = "B" };
 
             Assert.Equal(new[] { "Deutsch 2", "Mathematik 3", "Spanisch 1", "Latein -" },
@@ -51,12 +43,12 @@ namespace Backend.Tests
         [Fact]
         public void AveragesOverTheRightSubjects()
         {
-            Grade(objDeutsch, "Zeugnis", "2");
-            Grade(objMathe, "Zeugnis", "4");
-            Grade(objSpanisch, "Zeugnis", "3");
-            Grade(objLatein, "Zeugnis", "1");
-            Grade(objDeutsch, "HJ", "6");
-            Grade(objDeutsch, "Zeugnis", "5", "100001");
+            NewGrade("100000", objDeutsch, "Zeugnis", "2");
+            NewGrade("100000", objMathe, "Zeugnis", "4");
+            NewGrade("100000", objSpanisch, "Zeugnis", "3");
+            NewGrade("100000", objLatein, "Zeugnis", "1");
+            NewGrade("100000", objDeutsch, "HJ", "6");
+            NewGrade("100001", objDeutsch, "Zeugnis", "5");
             CertificateDO objNoElective = new CertificateDO { st_id = "100000", co_id = "100000", csElective = "" };
             CertificateDO objLateinElective = new CertificateDO { st_id = "100000", co_id = "100000", csElective = "W" };
 
@@ -80,7 +72,7 @@ namespace Backend.Tests
         public void FindsAnAEGradeOnlyUnderTheAliasOfItsOwnCourse()
         {
             NewSubject("100001", "Mathe", su_id: objMathe.su_id);
-            Grade(objMathe, "AE", "2");
+            NewGrade("100000", objMathe, "AE", "2");
 
             Assert.Null(objCertificateBO.SelectAEGradesByStudentIDCourseIDSubjectAlias(new CertificateDO { st_id = "100000", co_id = "100000", grMap = "AE", csSubjectAlias = "Mathe" }));
         }
@@ -109,9 +101,9 @@ namespace Backend.Tests
             objLatein.csSubjectKey = "MINT";
             new CourseSubjectBO(Active).UpdateByID(objMathe);
             new CourseSubjectBO(Active).UpdateByID(objLatein);
-            Grade(objMathe, "AE", "2");
-            Grade(objMathe, "Zeugnis", "3");
-            Grade(objDeutsch, "Zeugnis", "1", "100001");
+            NewGrade("100000", objMathe, "AE", "2");
+            NewGrade("100000", objMathe, "Zeugnis", "3");
+            NewGrade("100001", objDeutsch, "Zeugnis", "1");
 
             CertificateDO objKey = new CertificateDO { st_id = "100000", co_id = "100000", grMap = "AE", csSubjectKey = "MINT" };
             Assert.Equal(new[] { "Latein -", "Mathematik 2" }, objCertificateBO.SelectSubjectsByCourseID(objKey).Select(c => c.csSubjectAlias + " " + c.grGrade));

@@ -20,18 +20,6 @@ namespace Backend.Tests
             objSport = NewSubject("100000", "Sport", 3, sReport: "");
         }
 
-        private static GradeDO NewGrade(string st_id, CourseSubjectDO objSubject, string sMap, string sGrade, string sg_id = "100000",
-            string sActive = Active, DateTime? dChanged = null)
-        {
-            GradeDO objGradeDO = new GradeDO
-            {
-                co_id = objSubject.co_id, sg_id = sg_id, st_id = st_id, su_id = objSubject.su_id, grGrade = sGrade, grMap = sMap,
-                grActive = sActive, grDate = new DateTime(2026, 1, 20), grChanged = dChanged ?? new DateTime(2026, 1, 20, 8, 0, 0)
-            };
-            new GradeBO(sActive).Insert(objGradeDO);
-            return objGradeDO;
-        }
-
         [Fact]
         public void KeepsGrades()
         {

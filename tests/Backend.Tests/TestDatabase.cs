@@ -64,6 +64,18 @@ namespace Backend.Tests
             return objStudentDO;
         }
 
+        protected static GradeDO NewGrade(string st_id, CourseSubjectDO objSubject, string sMap, string sGrade, string sg_id = "100000",
+            string sActive = Active, DateTime? dChanged = null)
+        {
+            GradeDO objGradeDO = new GradeDO
+            {
+                co_id = objSubject.co_id, sg_id = sg_id, st_id = st_id, su_id = objSubject.su_id, grGrade = sGrade, grMap = sMap,
+                grActive = sActive, grDate = new DateTime(2026, 1, 20), grChanged = dChanged ?? new DateTime(2026, 1, 20, 8, 0, 0)
+            };
+            new GradeBO(sActive).Insert(objGradeDO);
+            return objGradeDO;
+        }
+
         protected static TeacherDO NewTeacher(string sLastName, string sContract = "", int iStarting = 2020, int iStopping = 2030)
         {
             TeacherDO objTeacherDO = new TeacherDO
