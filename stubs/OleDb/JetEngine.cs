@@ -100,13 +100,14 @@ namespace System.Data.OleDb
             }
 
             Match table = CreateTable.Match(sSQL ?? string.Empty);
-            if (table.Success && commandType == CommandType.Text) sSQL = TextColumn.Replace(sSQL, "$0 COLLATE JET");
+            bool bCreateTable = table.Success && commandType == CommandType.Text;
+            if (bCreateTable) sSQL = TextColumn.Replace(sSQL, "$0 COLLATE JET");
             int iResult;
             using (SqliteCommand command = Prepare(connection, sSQL, commandType, lstValues))
             {
                 iResult = command.ExecuteNonQuery();
             }
-            if (table.Success && commandType == CommandType.Text) AddDateTriggers(connection.Inner, table.Groups[1].Value);
+            if (bCreateTable) AddDateTriggers(connection.Inner, table.Groups[1].Value);
             return iResult;
         }
 
