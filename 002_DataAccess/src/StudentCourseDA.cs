@@ -112,7 +112,7 @@ namespace DataAccess
                     sc_id = Convert.ToString(objRecordSet["sc_id"]),
                     st_id = Convert.ToString(objRecordSet["st_id"]),
                     co_id = Convert.ToString(objRecordSet["co_id"]),
-                    scActive = strActive
+                    scActive = Convert.ToString(objRecordSet["scActive"])
                 };
                 objStudentCourseDO.scAverage = (Convert.IsDBNull(objRecordSet["scAverage"]) ? "#####" : Convert.ToString(objRecordSet["scAverage"]));
                 objStudentCourseDO.scAddSubject = (Convert.IsDBNull(objRecordSet["scAddSubject"]) ? "#####" : Convert.ToString(objRecordSet["scAddSubject"]));

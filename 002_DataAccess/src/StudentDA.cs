@@ -139,6 +139,7 @@ namespace DataAccess
         GetStudentCourse(objStudentDO);
         GetStudentSubjects(objStudentDO);
       }
+      objDataReader.Close();
 
       return objStudentDO;
     }
@@ -472,7 +473,7 @@ namespace DataAccess
     public int Update(StudentDO objStudentDO, bool bUpdateOnlyStudent = false)
     {
       string strQuery = "update Student set ";
-      strQuery += "st_id='" + Escape(objStudentDO.st_id) + "',stGender='" + Escape(objStudentDO.stGender) + "',stFirstName='" + Escape(objStudentDO.stFirstName) + "',stLastName='" + Escape(objStudentDO.stLastName) + "',stStreet='" + Escape(objStudentDO.stStreet) + "',stCity='" + Escape(objStudentDO.stCity) + "',stZipCode='" + Escape(objStudentDO.stZipCode) + "',stMobile='" + Escape(objStudentDO.stMobile) + "',stPhone='" + Escape(objStudentDO.stPhone) + "',stEmail='" + Escape(objStudentDO.stEmail) + "',stContract='" + Escape(objStudentDO.stContract) + "',stBirthPlace='" + Escape(objStudentDO.stBirthPlace) + "',stEntering='" + Escape(objStudentDO.stEntering) + "',stEgress='" + Escape(objStudentDO.stEgress) + "',stBirth='" + objStudentDO.stBirth.ToString() + "',stChanged='" + System.DateTime.Now.ToString() + "'";
+      strQuery += "st_id='" + Escape(objStudentDO.st_id) + "',stGender='" + Escape(objStudentDO.stGender) + "',stFirstName='" + Escape(objStudentDO.stFirstName) + "',stLastName='" + Escape(objStudentDO.stLastName) + "',stStreet='" + Escape(objStudentDO.stStreet) + "',stCity='" + Escape(objStudentDO.stCity) + "',stZipCode='" + Escape(objStudentDO.stZipCode) + "',stMobile='" + Escape(objStudentDO.stMobile) + "',stPhone='" + Escape(objStudentDO.stPhone) + "',stEmail='" + Escape(objStudentDO.stEmail) + "',stContract='" + Escape(objStudentDO.stContract) + "',stBirthPlace='" + Escape(objStudentDO.stBirthPlace) + "',stEntering='" + Escape(objStudentDO.stEntering) + "',stEgress='" + Escape(objStudentDO.stEgress) + "',stBirth=" + ( objStudentDO.stBirth == DateTime.MinValue ? "null" : "'" + objStudentDO.stBirth.ToString() + "'" ) + ",stChanged='" + System.DateTime.Now.ToString() + "'";
       strQuery += " where st_id='" + Escape(objStudentDO.st_id) + "'";
       int iResult = base.Update(strQuery, true);
       if ( iResult == 1 && !bUpdateOnlyStudent)
@@ -524,7 +525,7 @@ namespace DataAccess
         objStudentDO.stBirthPlace = ( Convert.IsDBNull(objDataReader["stBirthPlace"]) ? String.Empty : Convert.ToString(objDataReader["stBirthPlace"]).Trim() );
         objStudentDO.stEntering = ( Convert.IsDBNull(objDataReader["stEntering"]) ? String.Empty : Convert.ToString(objDataReader["stEntering"]).Trim() );
         objStudentDO.stEgress = ( Convert.IsDBNull(objDataReader["stEgress"]) ? String.Empty : Convert.ToString(objDataReader["stEgress"]).Trim() );
-        objStudentDO.stBirth = ( Convert.IsDBNull(objDataReader["stBirth"]) ? DateTime.Now : Convert.ToDateTime(objDataReader["stBirth"]) );
+        objStudentDO.stBirth = ( Convert.IsDBNull(objDataReader["stBirth"]) ? DateTime.MinValue : Convert.ToDateTime(objDataReader["stBirth"]) );
         objStudentDO.stChanged = ( Convert.IsDBNull(objDataReader["stChanged"]) ? DateTime.Now : Convert.ToDateTime(objDataReader["stChanged"]) );
 
         lstStudentDO.Add(objStudentDO);

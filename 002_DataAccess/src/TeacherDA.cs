@@ -157,7 +157,7 @@ namespace DataAccess
             {
                 foreach (string su_id in TeDo.teSubjects[co_id].Keys)
                 {
-                    iInserted = base.ExecuteNoneQuery(CreateCommand(sSQLInsert, TeDo.te_id, co_id, su_id, strActive, DateTime.Now.ToString()), false);
+                    iInserted += base.ExecuteNoneQuery(CreateCommand(sSQLInsert, TeDo.te_id, co_id, su_id, strActive, DateTime.Now.ToString()), false);
                 }
             }
             return iInserted;

@@ -56,5 +56,14 @@ namespace Backend.Tests
 
             Assert.Equal(new[] { "2022-2023", "2023-2024", "2024-2025", "2025-2026" }, objActiveYearBO.SelectAll().Select(y => y.ayName));
         }
+
+        [Fact]
+        public void ASelectThatCannotRunGivesItsOwnError()
+        {
+            objDataBaseBO.ConnectionString = "Provider=" + Provider + ";Data Source=" + sFile + ".missing";
+
+            Assert.Contains(".missing", Record.Exception(() => new ActiveYearBO().SelectByName(new ActiveYearDO { ayName = Active })).Message);
+            Assert.Contains(".missing", Record.Exception(() => new ActiveYearBO().SelectByID(new ActiveYearDO("100000"))).Message);
+        }
     }
 }

@@ -5,6 +5,7 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using BusinessObject;
+using DataAccess.Base;
 using Xunit;
 using OleDbCommand = oledb::System.Data.OleDb.OleDbCommand;
 using OleDbDataReader = oledb::System.Data.OleDb.OleDbDataReader;
@@ -25,6 +26,32 @@ namespace Backend.Tests
             new DataBaseBO().ConnectionString = "Provider=" + Provider + ";Data Source=" + sFile;
             Assert.Equal("Provider=" + Provider + ";Data Source=" + sFile, objDataBase.ConnectionString);
             Assert.True(objDataBase.CheckDBConnection());
+
+            // an installed name shorter than a ProgID's 19-character stem is taken as a server
+            Assert.Equal("Server=Microsoft.ACE;Database=school;User Id=sa;Password=secret;", new DataBaseBO("Microsoft.ACE", "school", "secret").ConnectionString);
+        }
+
+        [Fact]
+        public void TakesTheConnectionStringBeforeAnyDataAccessObject()
+        {
+            // a front end that sets it first thing at its start: a domain of its own, where no data access object was made yet
+            AppDomain objStart = AppDomain.CreateDomain("start", null, new AppDomainSetup { ApplicationBase = AppContext.BaseDirectory });
+            try
+            {
+                objStart.SetData("connection", "Provider=" + Provider + ";Data Source=" + sFile);
+                objStart.DoCallBack(SetConnectionStringAtStart);
+                Assert.True((bool)objStart.GetData("opened"));
+            }
+            finally
+            {
+                AppDomain.Unload(objStart);
+            }
+        }
+
+        private static void SetConnectionStringAtStart()
+        {
+            DataAccessBase.ConnectionString = (string)AppDomain.CurrentDomain.GetData("connection");
+            AppDomain.CurrentDomain.SetData("opened", new DataBaseBO().CheckDBConnection());
         }
 
         [Fact]

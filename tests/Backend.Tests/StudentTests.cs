@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using BusinessObject;
@@ -85,6 +86,7 @@ namespace Backend.Tests
             objStudent.Tag = "";
             StudentBO objStudentBO = new StudentBO(Active);
             objStudentBO.Insert(objStudent);
+            objDataBaseBO.ExecuteNoneQuery("update Student set stBirth=null");
 
             objStudentBO.NormalizeStudents();
             objStudentBO.UpdateAll();
@@ -97,6 +99,7 @@ namespace Backend.Tests
             Assert.Equal("anna.becker@example.de", objRead.stEmail);
             Assert.Equal("0431 / 1234", objRead.stPhone);
             Assert.Equal("0170 / 98", objRead.stMobile);
+            Assert.Equal(DBNull.Value, objDataBaseBO.SQLQuery("select stBirth from Student").Rows[0][0]); // no birth date stays none
         }
 
         [Fact]

@@ -114,7 +114,7 @@ namespace DataAccess.Base
 
         private static void CloseOleDbConnection()
         {
-            if (OleDbConn.State != ConnectionState.Closed)
+            if (OleDbConn != null && OleDbConn.State != ConnectionState.Closed)
             {
                 OleDbConn.Close();
             }
@@ -137,7 +137,7 @@ namespace DataAccess.Base
             {
                 log.Error(oEx.Message.ToString());
                 log.Error(sSQL);
-                return null;
+                throw;
             }
         }
 
@@ -153,7 +153,7 @@ namespace DataAccess.Base
             {
                 log.Error(oEx.Message.ToString());
                 log.Error(OleDbComm.CommandText);
-                return null;
+                throw;
             }
         }
 
@@ -168,8 +168,8 @@ namespace DataAccess.Base
             catch (System.Exception oEx)
             {
                 log.Error(oEx.Message.ToString());
+                throw;
             }
-            return null;
         }
 
         public DataSet GetDataSet(OleDbCommand OleDbComm)

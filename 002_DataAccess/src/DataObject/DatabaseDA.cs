@@ -18,13 +18,13 @@ namespace DataObject
 		{
 			if (CheckForInstalledProvider(sProvider))
 			{
-				switch (sProvider.Substring(0, 19))
+				switch (sProvider.PadRight(19).Substring(0, 19))
 				{
 					case "Microsoft.Jet.OLEDB":
-						ConnectionString = string.Format("Provider=" + sProvider + ";Data Source=" + sDatasource + ";Jet OLEDB:Database Password=" + sPassword);
+						ConnectionString = string.Format("Provider={0};Data Source={1};Jet OLEDB:Database Password={2}", sProvider, sDatasource, sPassword);
 						break;
 					case "Microsoft.ACE.OLEDB":
-						ConnectionString = string.Format("Provider=" + sProvider + ";Data Source=" + sDatasource + ";Jet OLEDB:Database Password=" + sPassword);
+						ConnectionString = string.Format("Provider={0};Data Source={1};Jet OLEDB:Database Password={2}", sProvider, sDatasource, sPassword);
 						break;
 					default:
 						{
