@@ -25,7 +25,7 @@ namespace DataObject
 
         public override string ToString()
         {
-            grGrade = grGrade.Trim();
+            string grGrade = (this.grGrade ?? string.Empty).Trim(); // the stored grade stays as it is
             if (grGrade == "1")
                 return "sehr gut";
             else if (grGrade == "2")

@@ -111,7 +111,7 @@ namespace DataObject
                 return 1;
 
             else
-                return this.sgMap.CompareTo(compare.sgMap);
+                return string.Compare(this.sgMap, compare.sgMap);
             
         }
 

@@ -38,6 +38,12 @@ namespace Backend.Tests
             Assert.Equal(2.5, objCertificateBO.SelectAverageByStudentIDCourseID(objStudent, false));
             Assert.Equal(2.0, objCertificateBO.SelectAverageByStudentIDCourseID(objStudent, true));
             Assert.Equal("gut", objCertificateBO.GetGradeNotation(2.0));
+
+            // the notation of a certificate's grade leaves the grade as it is, and one without a grade has none
+            CertificateDO objDeutschGrade = new CertificateDO { grGrade = "2 " };
+            Assert.Equal("gut", objDeutschGrade.ToString());
+            Assert.Equal("2 ", objDeutschGrade.grGrade);
+            Assert.Equal("", new CertificateDO().ToString());
         }
 
         [Fact]
