@@ -25,52 +25,52 @@ namespace BusinessObject
         }
         public int SQLProcedure(string sProcedure)
         {
-            return ((DataAccessBase)objDataBaseDA).SQLProcedure(sProcedure);
+            return objDataBaseDA.SQLProcedure(sProcedure);
         }
         public DataTable SQLQuery(string sQuery)
         {
-            return ((DataAccessBase)objDataBaseDA).SQLQuery(sQuery);
+            return objDataBaseDA.SQLQuery(sQuery);
         }
 
         public bool CheckDBConnection()
         {
-            return ((DataAccessBase)objDataBaseDA).CheckDBConnection();
+            return objDataBaseDA.CheckDBConnection();
         }
 
         public OleDbDataReader GetRecordSet(OleDbCommand OleDbComm)
         {
-            return ((DataAccessBase)objDataBaseDA).GetRecordSet(OleDbComm);
+            return objDataBaseDA.GetRecordSet(OleDbComm);
         }
 
         public OleDbDataReader GetRecordSet(string sSQL)
         {
-            return ((DataAccessBase)objDataBaseDA).GetRecordSet(sSQL);
+            return objDataBaseDA.GetRecordSet(sSQL);
         }
 
         public OleDbDataReader GetRecordSet(OleDbCommand OleDbcomm, CommandBehavior behavior)
         {
-            return ((DataAccessBase)objDataBaseDA).GetRecordSet(OleDbcomm, behavior);
+            return objDataBaseDA.GetRecordSet(OleDbcomm, behavior);
         }
 
 
         public DataSet GetDataSet(OleDbCommand OleDbComm)
         {
-            return ((DataAccessBase)objDataBaseDA).GetDataSet(OleDbComm);
+            return objDataBaseDA.GetDataSet(OleDbComm);
         }
 
         public int ExecuteNoneQuery(string sSQL, bool bCloseCnn = true)
         {
-            return ((DataAccessBase)objDataBaseDA).ExecuteNoneQuery(sSQL, bCloseCnn);
+            return objDataBaseDA.ExecuteNoneQuery(sSQL, bCloseCnn);
         }
 
         public int ExecuteNoneQuery(OleDbCommand OleDbComm, bool bCloseCnn = true)
         {
-            return ((DataAccessBase)objDataBaseDA).ExecuteNoneQuery(OleDbComm, bCloseCnn);
+            return objDataBaseDA.ExecuteNoneQuery(OleDbComm, bCloseCnn);
         }
 
         public object ExecuteScalar(OleDbCommand OleDbComm)
         {
-            return ((DataAccessBase)objDataBaseDA).ExecuteScalar(OleDbComm);
+            return objDataBaseDA.ExecuteScalar(OleDbComm);
         }
     }
 }
