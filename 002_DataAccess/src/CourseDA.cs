@@ -7,7 +7,7 @@ namespace DataAccess
     using System.Data;
     using System.Data.OleDb;
 
-    public class CourseDA : DataAccess.Base.DataAccessBase
+    public class CourseDA : DataAccessBase
     {
         private string sActive;
 
@@ -93,33 +93,33 @@ namespace DataAccess
 
         public CourseDO GetLastStudentCourse(string st_id)
         {
-            int num = Convert.ToInt16(this.sActive.Split(new char[] { '-' })[0]);
-            StudentCourseDO objStudentCourseDO = new StudentCourseDA((num - 1).ToString() + "-" + num.ToString()).SelectByStudentID(st_id);
+            int iYear = Convert.ToInt16(this.sActive.Split('-')[0]);
+            StudentCourseDO objStudentCourseDO = new StudentCourseDA((iYear - 1).ToString() + "-" + iYear.ToString()).SelectByStudentID(st_id);
             return ((objStudentCourseDO == null) ? null : this.SelectByID(new CourseDO(objStudentCourseDO.co_id)));
         }
 
         public List<CourseDO> GetStudentCourses(string st_id, string sEducation)
         {
-            List<string> list = new StudentCourseDA(this.sActive).SelectCoursesByStudentID(st_id);
-            List<CourseDO> list2 = new List<CourseDO>();
-            foreach (string str in list)
+            List<string> lstCourseID = new StudentCourseDA(this.sActive).SelectCoursesByStudentID(st_id);
+            List<CourseDO> lstCourseDO = new List<CourseDO>();
+            foreach (string sCourseID in lstCourseID)
             {
-                CourseDO item = this.SelectByID(new CourseDO(str));
-                if (item.coEducation.StartsWith(sEducation))
+                CourseDO objCourseDO = this.SelectByID(new CourseDO(sCourseID));
+                if (objCourseDO.coEducation.StartsWith(sEducation))
                 {
-                    list2.Add(item);
+                    lstCourseDO.Add(objCourseDO);
                 }
             }
-            return list2;
+            return lstCourseDO;
         }
 
         public CourseDO GetNextCourse(CourseDO objCourseDO, string sEducation)
         {
             objCourseDO = this.SelectByID(objCourseDO);
-            int num = Convert.ToInt16(objCourseDO.coEduStart) - 1;
+            int iEduStart = objCourseDO.coEduStart - 1;
             sEducation = (sEducation == "") ? objCourseDO.coEducation : sEducation;
-            string str = string.Format(this.sqlSelect + " where coActive='{0}' and coEducation='{1}' and coEduDuration={2} and coEduStart={3}", new object[] { Esc(this.sActive), Esc(sEducation), objCourseDO.coEduDuration, num });
-            return this.FillObjectCourseDO(str, false);
+            string sSQL = string.Format(this.sqlSelect + " where coActive='{0}' and coEducation='{1}' and coEduDuration={2} and coEduStart={3}", Esc(this.sActive), Esc(sEducation), objCourseDO.coEduDuration, iEduStart);
+            return this.FillObjectCourseDO(sSQL, false);
         }
 
         public CourseDO SelectByAlias(CourseDO objCourseDO) => 

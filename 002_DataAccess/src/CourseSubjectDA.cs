@@ -7,7 +7,7 @@ namespace DataAccess
     using System.Data;
     using System.Data.OleDb;
 
-    public class CourseSubjectDA : DataAccess.Base.DataAccessBase
+    public class CourseSubjectDA : DataAccessBase
     {
         private string strActive;
 
@@ -37,7 +37,7 @@ namespace DataAccess
                     csSubjectShortCut = Convert.IsDBNull(rs["csSubjectShortCut"]) ? string.Empty : Convert.ToString(rs["csSubjectShortCut"]),
                     csSubjectKey = Convert.IsDBNull(rs["csSubjectKey"]) ? string.Empty : Convert.ToString(rs["csSubjectKey"]),
                     csActive = Convert.IsDBNull(rs["csActive"]) ? string.Empty : Convert.ToString(rs["csActive"]),
-                    csPlace = (short) (Convert.IsDBNull(rs["csPlace"]) ? 0 : Convert.ToInt16(rs["csPlace"])),
+                    csPlace = Convert.IsDBNull(rs["csPlace"]) ? 0 : Convert.ToInt16(rs["csPlace"]),
                     csChanged = Convert.IsDBNull(rs["csChanged"]) ? DateTime.Now : Convert.ToDateTime(rs["csChanged"])
                 };
                 list.Add(item);
@@ -69,7 +69,7 @@ namespace DataAccess
                     csSubjectShortCut = Convert.IsDBNull(rs["csSubjectShortCut"]) ? string.Empty : Convert.ToString(rs["csSubjectShortCut"]),
                     csSubjectKey = Convert.IsDBNull(rs["csSubjectKey"]) ? string.Empty : Convert.ToString(rs["csSubjectKey"]),
                     csActive = Convert.IsDBNull(rs["csActive"]) ? string.Empty : Convert.ToString(rs["csActive"]),
-                    csPlace = (short) (Convert.IsDBNull(rs["csPlace"]) ? 0 : Convert.ToInt16(rs["csPlace"])),
+                    csPlace = Convert.IsDBNull(rs["csPlace"]) ? 0 : Convert.ToInt16(rs["csPlace"]),
                     csChanged = Convert.IsDBNull(rs["csChanged"]) ? DateTime.Now : Convert.ToDateTime(rs["csChanged"])
                 };
             }
@@ -80,7 +80,6 @@ namespace DataAccess
         public CourseSubjectDA(string sActive)
         {
             this.strActive = sActive;
-            this.sFields = "cs_id,co_id,su_id,ma_id,te_id,csExam,csReport,csElective,csActive,csSubjectAlias,csSubjectShortCut,csSubjectKey,csPlace,csChanged";
         }
 
         public string GetLastSubjectID()
@@ -213,7 +212,7 @@ namespace DataAccess
         public int UpdateByCourseIDSubjectID(CourseSubjectDO objCourseSubjectDO)
         {
             string sql = "update CourseSubject set cs_id='" + Esc(objCourseSubjectDO.cs_id) + "'" + ",ma_id='" + Esc(objCourseSubjectDO.ma_id) + "'" + ",te_id='" + Esc(objCourseSubjectDO.te_id) + "'" + ",csExam='" + Esc(objCourseSubjectDO.csExam) + "'" + ",csReport='" + Esc(objCourseSubjectDO.csReport) + "'" + ",csElective='" + Esc(objCourseSubjectDO.csElective) + "'" + ",csActive='" + Esc(objCourseSubjectDO.csActive) + "'" + ",csSubjectAlias='" + Esc(objCourseSubjectDO.csSubjectAlias) + "'" + ",csSubjectShortCut='" + Esc(objCourseSubjectDO.csSubjectShortCut) + "'" + ",csSubjectKey='" + Esc(objCourseSubjectDO.csSubjectKey) + "'" + ",csPlace='" + objCourseSubjectDO.csPlace.ToString() + "'" + ",csChanged='" + DateTime.Now.ToString() + "'";
-            sql = (sql + " where co_id='" + Esc(objCourseSubjectDO.co_id) + "'") + " and su_id='" + Esc(objCourseSubjectDO.su_id) + "'";
+            sql = sql + " where co_id='" + Esc(objCourseSubjectDO.co_id) + "'" + " and su_id='" + Esc(objCourseSubjectDO.su_id) + "'";
             return base.Update(sql, true);
         }
 
