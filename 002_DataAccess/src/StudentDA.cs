@@ -176,7 +176,7 @@ namespace DataAccess
        while ( objDataReader.Read() )
        {
         objStudentDO.stCourse = ( Convert.IsDBNull(objDataReader["coAlias"]) ? String.Empty : Convert.ToString(objDataReader["coAlias"]) );
-        ((DataObjectBase)objStudentDO).Tag = ( Convert.IsDBNull(objDataReader["co_id"]) ? String.Empty : Convert.ToString(objDataReader["co_id"]) );
+        objStudentDO.Tag = ( Convert.IsDBNull(objDataReader["co_id"]) ? String.Empty : Convert.ToString(objDataReader["co_id"]) );
       }
        objDataReader.Close();
     }
@@ -188,17 +188,17 @@ namespace DataAccess
 
       // STUDENTSUBJECTS
       StudentSubjectDA objStudentSubjectDA = new StudentSubjectDA(strActive);
-      List<StudentSubjectDO> lstStudentSubjectDO = (objStudentSubjectDA.SelectByStudentID(stdo.st_id));
+      List<StudentSubjectDO> lstStudentSubjectDO = objStudentSubjectDA.SelectByStudentID(stdo.st_id);
 
       stdo.stSubjects = new Dictionary<string, CourseSubjectDO>();
       foreach ( StudentSubjectDO objStudentSubjectDO in lstStudentSubjectDO )
       {
-        CourseSubjectDO objCourseSudectDO = new CourseSubjectDO();
-        objCourseSudectDO.co_id = objStudentSubjectDO.co_id;
-        objCourseSudectDO.su_id = objStudentSubjectDO.su_id;
+        CourseSubjectDO objCourseSubjectDO = new CourseSubjectDO();
+        objCourseSubjectDO.co_id = objStudentSubjectDO.co_id;
+        objCourseSubjectDO.su_id = objStudentSubjectDO.su_id;
 
-        objCourseSudectDO = objCourseSubjectDA.SelectByCourseIDSubjectID(objCourseSudectDO);
-        if ( objCourseSudectDO != null ) stdo.stSubjects.Add(objCourseSudectDO.csSubjectAlias, objCourseSudectDO);
+        objCourseSubjectDO = objCourseSubjectDA.SelectByCourseIDSubjectID(objCourseSubjectDO);
+        if ( objCourseSubjectDO != null ) stdo.stSubjects.Add(objCourseSubjectDO.csSubjectAlias, objCourseSubjectDO);
       }
     }
 
@@ -215,12 +215,12 @@ namespace DataAccess
       // insert student in current course
 
       objDO.st_id = objStudentDO.st_id;
-      objDO.co_id = ((DataObjectBase)objStudentDO).Tag;
+      objDO.co_id = objStudentDO.Tag;
       objDO.scActive = strActive;
       objDO.scAverage = ( String.IsNullOrEmpty(objStudentDO.stAverage) ? "#####" : objStudentDO.stAverage );
       objDO.scAddSubject = ( String.IsNullOrEmpty(objStudentDO.stAddSubject) ? "#####" : objStudentDO.stAddSubject );
-      objDO.scRepeat = (int)objStudentDO.stRepeat;
-      objDO.scDropped = (int)objStudentDO.stDropped;
+      objDO.scRepeat = objStudentDO.stRepeat;
+      objDO.scDropped = objStudentDO.stDropped;
       int iResult = objDA.Insert(objDO);
 
       return iResult;
@@ -393,9 +393,7 @@ namespace DataAccess
     private int UpdateStudentCourse(StudentDO objStudentDO)
     {
       StudentCourseDA objDA = new StudentCourseDA(strActive);
-      StudentCourseDO objDO = new StudentCourseDO();
-
-      objDO = objDA.SelectByStudentIDCourseID(objStudentDO.st_id, ((DataObjectBase)objStudentDO).Tag.ToString());
+      StudentCourseDO objDO = objDA.SelectByStudentIDCourseID(objStudentDO.st_id, objStudentDO.Tag.ToString());
       if ( objDO == null )
       {
         objDO = objDA.SelectByStudentID(objStudentDO.st_id);
@@ -403,19 +401,19 @@ namespace DataAccess
         if ( objDO == null )
         {
           objDO = new StudentCourseDO();
-          objDO.co_id = ((DataObjectBase)objStudentDO).Tag.ToString();
+          objDO.co_id = objStudentDO.Tag.ToString();
           objDO.st_id = objStudentDO.st_id;
           objDO.scActive = strActive;
           objDA.Insert(objDO);
         }
 
-        objDO.co_id = ((DataObjectBase)objStudentDO).Tag.ToString();
+        objDO.co_id = objStudentDO.Tag.ToString();
       }
       objDO.scActive = strActive;
       objDO.scAverage = ( String.IsNullOrEmpty(objStudentDO.stAverage) ? "#####" : objStudentDO.stAverage );
       objDO.scAddSubject = ( String.IsNullOrEmpty(objStudentDO.stAddSubject) ? "#####" : objStudentDO.stAddSubject );
-      objDO.scRepeat = (int)objStudentDO.stRepeat;
-      objDO.scDropped = (int)objStudentDO.stDropped;
+      objDO.scRepeat = objStudentDO.stRepeat;
+      objDO.scDropped = objStudentDO.stDropped;
       int iResult = objDA.Update(objDO);
 
       return iResult;
@@ -498,7 +496,7 @@ namespace DataAccess
 
     public void NormalizeStudents()
     {
-      string strQuery = string.Format("select * from Student");
+      string strQuery = "select * from Student";
 
       List<StudentDO> lstStudentDO = new List<StudentDO>();
 
@@ -546,7 +544,7 @@ namespace DataAccess
 
     public void UpdateAll()
     {
-      string strQuery = string.Format("select * from Student");
+      string strQuery = "select * from Student";
 
       OleDbCommand objDbCommand = new OleDbCommand();
       objDbCommand.CommandType = CommandType.Text;

@@ -81,17 +81,17 @@ namespace DataAccess
             {
                 return true;
             }
-            CourseSubjectDA CodaDA = new CourseSubjectDA(strActive);
-            CourseSubjectDO CoDO = new CourseSubjectDO();
-            CoDO.te_id = te_id;
-            if (CodaDA.SelectByTeacherID(CoDO.te_id).Count > 0)
+            CourseSubjectDA objCourseSubjectDA = new CourseSubjectDA(strActive);
+            CourseSubjectDO objCourseSubjectDO = new CourseSubjectDO();
+            objCourseSubjectDO.te_id = te_id;
+            if (objCourseSubjectDA.SelectByTeacherID(objCourseSubjectDO.te_id).Count > 0)
             {
                 return true;
             }
-            CourseDA cDA = new CourseDA(strActive);
-            CourseDO cDo = new CourseDO();
-            cDo.te_id = te_id;
-            if (cDA.SelectByTeacherID(cDo).Count > 0)
+            CourseDA objCourseDA = new CourseDA(strActive);
+            CourseDO objCourseDO = new CourseDO();
+            objCourseDO.te_id = te_id;
+            if (objCourseDA.SelectByTeacherID(objCourseDO).Count > 0)
             {
                 return true;
             }
@@ -149,7 +149,7 @@ namespace DataAccess
             return teDOs;
         }
 
-        private int InsertCourcesSubjects(TeacherDO TeDo)
+        private int InsertCoursesSubjects(TeacherDO TeDo)
         {
             int iInserted = 0;
             string sSQLInsert = "insert into TeacherCourseSubject (te_id,co_id,su_id,tcsActive,tcsChanged) values (?,?,?,?,?)";
@@ -163,11 +163,11 @@ namespace DataAccess
             return iInserted;
         }
 
-        private int UpdateCourcesSubjects(TeacherDO TeDo)
+        private int UpdateCoursesSubjects(TeacherDO TeDo)
         {
             // Delete -> Insert -> New
             base.ExecuteNoneQuery(CreateCommand("delete from TeacherCourseSubject where te_id=? and tcsActive=?", TeDo.te_id, strActive), true); // Am Schuljahresende ist der Eintrag unter einem anderen Schuljahr !!
-            return InsertCourcesSubjects(TeDo);
+            return InsertCoursesSubjects(TeDo);
         }
 
         public void GetTeacherCourses(TeacherDO TeDo)
@@ -242,7 +242,7 @@ namespace DataAccess
                      TeDo.teContract, TeDo.tePassword, TeDo.teStarting, TeDo.teStopping, TeDo.teBirth.ToString(), TeDo.teChanged.ToString());
             if (base.ExecuteNoneQuery(OleDbComm, false) == 1)
             {
-                if (!TeDo.IsAdmin()) return InsertCourcesSubjects(TeDo);
+                if (!TeDo.IsAdmin()) return InsertCoursesSubjects(TeDo);
             }
             return 0;
         }
@@ -260,7 +260,7 @@ namespace DataAccess
             base.ExecuteNoneQuery(OleDbComm, true);
             if (!TeDo.IsAdmin())
             {
-                return UpdateCourcesSubjects(TeDo);
+                return UpdateCoursesSubjects(TeDo);
             }
             return 0;
         }
@@ -272,7 +272,7 @@ namespace DataAccess
 
         public void UpdateAll()
         {
-            string sSQL = string.Format("select * from Teacher");
+            string sSQL = "select * from Teacher";
             OleDbCommand OleDbComm = new OleDbCommand();
             OleDbComm.CommandType = CommandType.Text;
             OleDbComm.CommandText = sSQL;
@@ -281,11 +281,11 @@ namespace DataAccess
             while (OleDbReader.Read())
             {
                 string te_id = Convert.ToString(OleDbReader["te_id"]);
-                string flMobile = Convert.IsDBNull(OleDbReader["teMobile"]) ? string.Empty : Convert.ToString(OleDbReader["teMobile"]);
-                flMobile = flMobile.Replace(" ", "").Replace("/", " / ");
-                string flPhone = Convert.IsDBNull(OleDbReader["tePhone"]) ? string.Empty : Convert.ToString(OleDbReader["tePhone"]);
-                flPhone = flPhone.Replace(" ", "").Replace("/", " / ");
-                OleDbCommand OleDbCommU = CreateCommand("update Teacher set teMobile=?,tePhone=? where te_id=?", flMobile, flPhone, te_id);
+                string sMobile = Convert.IsDBNull(OleDbReader["teMobile"]) ? string.Empty : Convert.ToString(OleDbReader["teMobile"]);
+                sMobile = sMobile.Replace(" ", "").Replace("/", " / ");
+                string sPhone = Convert.IsDBNull(OleDbReader["tePhone"]) ? string.Empty : Convert.ToString(OleDbReader["tePhone"]);
+                sPhone = sPhone.Replace(" ", "").Replace("/", " / ");
+                OleDbCommand OleDbCommU = CreateCommand("update Teacher set teMobile=?,tePhone=? where te_id=?", sMobile, sPhone, te_id);
                 lstSQL.Add(OleDbCommU);
             }
             OleDbReader.Close();
