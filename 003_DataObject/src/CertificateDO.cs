@@ -38,7 +38,7 @@ namespace DataObject
                 return "mangelhaft";
             else if (grGrade == "6")
                 return "ungenügend";
-            return grGrade.ToString();
+            return grGrade;
         }
         public string[] CerType = { "Exam", "Year", "HalfYear", "Repeat", "Cover", "Official", "Highschool", "None" };
         public string[] CerTypeCase={"Englisch","Mathematk","","None"};

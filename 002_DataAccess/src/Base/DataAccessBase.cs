@@ -337,11 +337,11 @@ namespace DataAccess.Base
             OleDbCommand OleDbComm = new OleDbCommand();
             OleDbComm.CommandType = CommandType.Text;
             OleDbComm.CommandText = sQuery;
-            DataSet OleDbOrders = GetDataSet(OleDbComm);
+            DataSet OleDbDataSet = GetDataSet(OleDbComm);
             DataTable OleDbTable = null;
-            if (OleDbOrders != null && OleDbOrders.Tables.Count > 0)
+            if (OleDbDataSet != null && OleDbDataSet.Tables.Count > 0)
             {
-                OleDbTable = OleDbOrders.Tables[0];
+                OleDbTable = OleDbDataSet.Tables[0];
             }
             return OleDbTable;
         }
